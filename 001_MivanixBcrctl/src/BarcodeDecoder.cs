@@ -2,6 +2,9 @@ using System;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using System.Threading;
+using static Mivanix.Bcrctl.BarcodeReader;
+
+[module: DefaultCharSet(CharSet.Unicode)]
 
 namespace Mivanix.Bcrctl
 {
@@ -695,6 +698,8 @@ namespace Mivanix.Bcrctl
         }
 
         delegate void ScanDoneDelegate();
+
+        internal delegate void BcrReadNotifyCallback();
 
         /// <summary>
         /// Handlers are kept in one static array shared by every instance of this control, so a

@@ -18,6 +18,8 @@ namespace Mivanix.Bcrctl
         private string driverVersion;
         private string libraryVersion;
 
+        internal delegate void ScanDoneCallback();
+
         /// <summary>
         /// Default Constructor
         /// </summary>

@@ -267,6 +267,119 @@ namespace Mivanix.Bcrctl
         CPN_AC_FC_SN = 5
     }
 
+    public enum Code39_CheckDigit : uint
+    {
+        d39_CKNONE = 1,
+        d39_CKBIT = 2
+    }
+
+    public enum Codabar_CheckDigit : uint
+    {
+        dc_CKNONE = 1,
+        dc_CK = 2
+    }
+
+    public enum Code2of5_CheckDigit : uint
+    {
+        I25_CKNONE = 1,
+        I25_CK = 2
+    }
+
+    /// <summary>
+    /// On/off transmit check digit values: 5 does not transmit, 6 transmits.
+    /// </summary>
+    public enum EAN13_TransmitCD : uint
+    {
+        d13 = 5,
+        d13_25 = 6
+    }
+
+    public enum Code39_TransmitCD : uint
+    {
+        d39_CDNO = 5,
+        d39_CDYES = 6
+    }
+
+    public enum Codabar_TransmitCD : uint
+    {
+        dc_CDNO = 5,
+        dc_CDYES = 6
+    }
+
+    public enum Code2of5_TransmitCD : uint
+    {
+        I25_CDNO = 5,
+        I25_CDYES = 6
+    }
+
+    public enum IATA_TransmitCD : uint
+    {
+        m25_CDNO = 5,
+        m25_CDYES = 6
+    }
+
+    public enum UKPlessey_TransmitCD : uint
+    {
+        uk_CDNO = 5,
+        uk_CDYES = 6
+    }
+
+    public enum Code11_TransmitCD : uint
+    {
+        c11_CDNO = 5,
+        c11_CDYES = 6
+    }
+
+    public enum K4302_TransmitCD : uint
+    {
+        korea_CDNO = 5,
+        korea_CDYES = 6
+    }
+
+    public enum GS1Databar_TransmitCD : uint
+    {
+        db_CDNO = 5,
+        db_CDYES = 6
+    }
+
+    public enum Code39_TransmitSTSP : uint
+    {
+        d39_IGNORE = 1,
+        d39_EXCHANGE = 2
+    }
+
+    /// <summary>
+    /// Special options are 1 for off and 2 for on. Code 128 shares Code 39's enable value.
+    /// </summary>
+    public enum Code39_SpecialOptions : uint
+    {
+        d39_SP_CONCATDISABLE = 1,
+        d39_SP_CONCATENABLE = 2
+    }
+
+    public enum Code128_SpecialOptions : uint
+    {
+        d128_SP_CONCATDISABLE = 1
+    }
+
+    public enum Codabar_SpecialOptions : uint
+    {
+        dc_SP_CONCATDISABLE = 1,
+        dc_SP_CONCATENABLE = 2
+    }
+
+    public enum Code2of5_SpecialOptions : uint
+    {
+        I25_SP_SPACECHECK = 1,
+        I25_SP_NOSPACECHECK = 2
+    }
+
+    public enum GS1Databar_SpecialOptions : uint
+    {
+        db_SP_No_AI = 1,
+        db_SP_Studio_AI = 2
+    }
+
     public enum BCRReadMode : uint
     {
         SINGLE,

@@ -1,6 +1,8 @@
 using System;
 using System.Runtime.InteropServices;
 
+[module: DefaultCharSet(CharSet.Unicode)]
+
 namespace Mivanix.Sysctl
 {
     public class Vibrator
@@ -460,7 +462,7 @@ namespace Mivanix.Sysctl
     /// Field order, the ByValTStr sizes and CharSet must match the native structure exactly.
     /// Adding, moving or resizing any field shifts every later offset.
     /// </summary>
-    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)]
+    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
     public struct WLAN_Profile_Data
     {
         //General
@@ -527,16 +529,16 @@ namespace Mivanix.Sysctl
     public class SystemInfo
     {
         /// <summary>
-        /// EntryPoint maps the managed name to the exported Sys* function. CharSet.Auto picks the
-        /// character width of the char[] buffer to match the platform.
+        /// EntryPoint maps the managed name to the exported Sys* function. CharSet.Unicode hands
+        /// the char[] buffer over as UTF-16, as the driver expects.
         /// </summary>
-        [DllImport("SYSCTL.DLL", EntryPoint = "SysGetModelName", SetLastError = true, CharSet = CharSet.Auto)]
+        [DllImport("SYSCTL.DLL", EntryPoint = "SysGetModelName", SetLastError = true, CharSet = CharSet.Unicode)]
         static extern bool GetModelName(char[] ModelName);
 
-        [DllImport("SYSCTL.DLL", EntryPoint = "SysGetSerialNumber", SetLastError = true, CharSet = CharSet.Auto)]
+        [DllImport("SYSCTL.DLL", EntryPoint = "SysGetSerialNumber", SetLastError = true, CharSet = CharSet.Unicode)]
         static extern bool GetSerialNumber(char[] pModelName);
 
-        [DllImport("SYSCTL.DLL", EntryPoint = "SysGetConfigNumber", SetLastError = true, CharSet = CharSet.Auto)]
+        [DllImport("SYSCTL.DLL", EntryPoint = "SysGetConfigNumber", SetLastError = true, CharSet = CharSet.Unicode)]
         static extern bool GetConfigNumber(char[] pModelName);
 
         [DllImport("SYSCTL.DLL", SetLastError = true)]
