@@ -266,7 +266,9 @@ namespace Mivanix.Bcrctl
         /// Shutdown.
         /// </summary>
         public void Quit()
-        {}
+        {
+            BarcodeDecoder_disposed(this, EventArgs.Empty);
+        }
 
         /// <summary>
         /// Closes the static queue and signals the worker to stop. The worker notices the flag
@@ -650,7 +652,7 @@ namespace Mivanix.Bcrctl
             char[] chCommands = new char[256];
             if (Commands.Length != 0)
             {
-                chCommands = Commands.ToCharArray();
+                chCommands = (Commands + "\0").ToCharArray();
             }
             ret = BCRSendCommand(chCommands);
             return ret;
@@ -744,19 +746,19 @@ namespace Mivanix.Bcrctl
                 Marshal.Copy(p, ar_st, 0, Marshal.SizeOf(typeof(System.Int32)));                
                 MsgHeader.Status = BitConverter.ToInt32(ar_st, 0);
             
-                // Pointer arithmetic uses ToInt32. This matches the 32-bit address space of the
-                // Compact Framework devices this targets.
-                p = new IntPtr(p.ToInt32() + Marshal.SizeOf(typeof(System.Int32)));
+                // Pointer arithmetic uses ToInt64, so an address above 4 GB on a 64-bit host is
+                // kept whole; on the 32-bit devices it gives the same address.
+                p = new IntPtr(p.ToInt64() + Marshal.SizeOf(typeof(System.Int32)));
             
                 Marshal.Copy(p, ar_bar, 0, Marshal.SizeOf(typeof(System.Int32)));
                 MsgHeader.BarcodeLength = BitConverter.ToInt32(ar_bar, 0);
             
-                p = new IntPtr(p.ToInt32() + Marshal.SizeOf(typeof(System.Int32)));
+                p = new IntPtr(p.ToInt64() + Marshal.SizeOf(typeof(System.Int32)));
                 Marshal.Copy(p, ar_type, 0, Marshal.SizeOf(typeof(System.Int32)));
 
                 MsgHeader.BarcodeType = BitConverter.ToInt32(ar_type, 0);
             
-                p = new IntPtr(p.ToInt32() + Marshal.SizeOf(typeof(System.Int32)));
+                p = new IntPtr(p.ToInt64() + Marshal.SizeOf(typeof(System.Int32)));
                 // This is the room left for barcode bytes after the 12-byte header. For example,
                 // with an 8192-byte data area and a 12-byte header, ScanBuffSize is 8204 and
                 // dataSpace is 8192.
