@@ -104,7 +104,8 @@ static void queue_clear(QUEUE *q)
     q->tail = NULL;
 }
 
-/* The driver's side of a queue: writes one message to the queue of that name, if it is open. */
+/* The driver's side of a queue: writes one message to the queue of that name, if it is open.
+   The caller holds the lock. */
 static BOOL queue_post(const char *name, const void *data, uint32_t size)
 {
     QUEUE *q = queue_named(name);
