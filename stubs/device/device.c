@@ -86,12 +86,19 @@ static QUEUE *queue_named(const char *name)
     return q;
 }
 
-static QUEUE *queue_of(void *h)
+/* The slot of an open handle, or -1. */
+static int handle_slot(void *h)
 {
     for (int i = 0; i < HANDLES; i++)
         if (h != NULL && handles[i].id == (intptr_t)h)
-            return handles[i].queue;
-    return NULL;
+            return i;
+    return -1;
+}
+
+static QUEUE *queue_of(void *h)
+{
+    int slot = handle_slot(h);
+    return slot >= 0 ? handles[slot].queue : NULL;
 }
 
 static void queue_clear(QUEUE *q)
@@ -157,10 +164,8 @@ void *CreateMsgQueue(const WCHAR *name, const MSGQUEUEOPTIONS *options)
 BOOL CloseMsgQueue(void *h)
 {
     pthread_mutex_lock(&lock);
-    int slot = 0;
-    while (slot < HANDLES && (h == NULL || handles[slot].id != (intptr_t)h))
-        slot++;
-    if (slot == HANDLES) {
+    int slot = handle_slot(h);
+    if (slot < 0) {
         pthread_mutex_unlock(&lock);
         return FALSE;
     }
