@@ -1,3 +1,4 @@
+using System.Runtime.InteropServices;
 using Mivanix.Sysctl;
 using Xunit;
 
@@ -5,6 +6,12 @@ namespace Mivanix.Tests
 {
     public class SystemTests
     {
+        [DllImport("SYSCTL.DLL")]
+        static extern bool SysSetWakeSources(uint SourceFlag);
+
+        [DllImport("SYSCTL.DLL")]
+        static extern bool SysGetWakeSources(ref uint SourceFlag);
+
         [Fact]
         public void VibratorStartsAndStops()
         {
@@ -32,6 +39,17 @@ namespace Mivanix.Tests
             Assert.True(power.USBWakeup);
             power.USBWakeup = false;
             Assert.False(power.USBWakeup);
+
+            uint sources = 0;
+            SysSetWakeSources(6);   // other wake sources, set on the device
+            Assert.False(power.USBWakeup);
+            power.USBWakeup = true;
+            SysGetWakeSources(ref sources);
+            Assert.Equal(7u, sources);
+            power.USBWakeup = false;
+            SysGetWakeSources(ref sources);
+            Assert.Equal(6u, sources);
+            SysSetWakeSources(0);
             Assert.True(power.PowerDown(OnMode.Resume));
         }
 

@@ -210,15 +210,17 @@ namespace Mivanix.Sysctl
         {
             set 
             {
-                // Writing 1 or 0 replaces the whole wake-source flag word, so any other flag bits
-                // set in it are cleared.
+                // Only the USB bit (1) of the wake-source flag word is set or cleared; the other
+                // wake sources in it are kept.
+                UInt32 sources = 0;
+                SysGetWakeSources(ref sources);
                 if (value)
                 {
-                    SysSetWakeSources(1);
+                    SysSetWakeSources(sources | 1);
                 }
                 else
                 {
-                    SysSetWakeSources(0);
+                    SysSetWakeSources(sources & ~1u);
                 }
             }
 
@@ -226,9 +228,9 @@ namespace Mivanix.Sysctl
             {
                 UInt32 PreservedSourceStatus = 0;
                 SysGetWakeSources(ref PreservedSourceStatus);
-                // Any nonzero flag word reads as true, not just bit 1. Because the value starts at
-                // 0, a failed read returns false.
-                if (PreservedSourceStatus == 0)
+                // Only the USB bit (1) counts. Because the value starts at 0, a failed read
+                // returns false.
+                if ((PreservedSourceStatus & 1) == 0)
                     return false;
                 else
                     return true;
