@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -33,25 +34,34 @@ namespace Mivanix.Tests
         public static void WaitForWorkerEnd() => Worker?.Join(5000);
 
         /// <summary>Presses the trigger over the given labels and pumps until the read arrives.</summary>
-        public ScanEventArgs Scan(params string[] labels)
+        public ScanEventArgs Scan(params string[] labels) => Scans(1, labels).FirstOrDefault();
+
+        /// <summary>
+        /// Presses the trigger as often as asked over the given labels, lets the reads reach the
+        /// worker before the form pumps, and pumps until every read arrives.
+        /// </summary>
+        public List<ScanEventArgs> Scans(int presses, params string[] labels)
         {
             string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             File.WriteAllLines(file, labels);
             Environment.SetEnvironmentVariable("BCRCTL_LABELS", file);
-            ScanEventArgs read = null;
-            BarcodeDecoder.ScanEventHandler handler = (sender, e) => read = e;
+            var reads = new List<ScanEventArgs>();
+            BarcodeDecoder.ScanEventHandler handler = (sender, e) => reads.Add(e);
             Decoder.DataHandler += handler;
             try
             {
                 Reader.PowerOn = true;
-                Assert.True(Reader.TriggerPress());
+                for (int i = 0; i < presses; i++)
+                    Assert.True(Reader.TriggerPress());
+                if (presses > 1)
+                    Thread.Sleep(300);
                 var clock = Stopwatch.StartNew();
-                while (read == null && clock.ElapsedMilliseconds < 5000)
+                while (reads.Count < presses && clock.ElapsedMilliseconds < 5000)
                 {
                     Application.DoEvents();
                     Thread.Sleep(5);
                 }
-                return read;
+                return reads;
             }
             finally
             {
@@ -83,6 +93,29 @@ namespace Mivanix.Tests
                 Assert.Equal(LastReadStatusList.GOOD, read.ReadStatus);
 
                 Assert.Equal(LastReadStatusList.NO_DATA, scan.Scan().ReadStatus);
+
+                // Two reads before the form pumps each reach the handlers with their own label.
+                Assert.Equal(new[] { "FIRST", "SECOND" }, scan.Scans(2, "FIRST", "SECOND").Select(Text));
+
+                // Every subscriber gets the scan until it is removed; removing one not added is
+                // ignored.
+                ScanEventArgs first = null, second = null;
+                BarcodeDecoder.ScanEventHandler a = (sender, e) => first = e, b = (sender, e) => second = e;
+                scan.Decoder.DataHandler += a;
+                scan.Decoder.DataHandler += b;
+                read = scan.Scan("BOTH");
+                Assert.Same(read, first);
+                Assert.Same(read, second);
+
+                first = second = null;
+                scan.Decoder.DataHandler -= a;
+                read = scan.Scan("SECOND-ONLY");
+                Assert.Null(first);
+                Assert.Same(read, second);
+
+                scan.Decoder.DataHandler -= b;
+                scan.Decoder.DataHandler -= b;
+                Assert.Equal("NONE-LEFT", Text(scan.Scan("NONE-LEFT")));
             }
         }
 
@@ -230,6 +263,11 @@ namespace Mivanix.Tests
                         Assert.Equal(before, others.Select(s => s.property.GetValue(code)).ToArray());
                     }
                 }
+
+                // True writes the driver's "on" value: checking the white space is I25_SP_SPACECHECK.
+                scan.Decoder.Code2of5.CheckSpace = true;
+                Assert.Equal((uint)Code2of5_SpecialOptions.I25_SP_SPACECHECK,
+                    BitConverter.ToUInt32(scan.Reader.BCRSettings, ReaderTests.Code2of5SpecialOptionsAt));
             }
         }
 

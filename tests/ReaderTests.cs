@@ -9,8 +9,10 @@ namespace Mivanix.Tests
 {
     public class ReaderTests
     {
-        // Offsets in the BCRSettings image (BCR_Settings).
-        internal const int OutputModeAt = 12, BuzzerVolumeAt = 16, NegativeBarcodeAt = 556;
+        // Offsets in the BCRSettings image (BCR_Settings); the code options of symbology n start
+        // at 580 + (n - 1) * 28.
+        internal const int OutputModeAt = 12, BuzzerVolumeAt = 16, NegativeBarcodeAt = 556,
+            Code2of5SpecialOptionsAt = 580 + 6 * 28 + 20;
 
         readonly BarcodeReader reader = new BarcodeReader();
 

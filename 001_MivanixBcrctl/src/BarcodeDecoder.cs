@@ -322,10 +322,9 @@ namespace Mivanix.Bcrctl
 	                // The wait above may also return on timeout with nothing to read.
 	                if (ReadMsgQueue(hMsgQ, ScanBuf, ScanBuffSize, ref len, 0, ref flags))
 	                {
-	                    // The event is raised on the control's owning thread. ScanDone reads
-	                    // ScanBuf later, after this thread may already have moved on to the next
-	                    // read.
-	                    this.BeginInvoke(new ScanDoneDelegate(this.ScanDone));
+	                    // The event is raised on the control's owning thread. This thread waits
+	                    // until ScanDone has read ScanBuf before it reads the next message into it.
+	                    this.Invoke(new ScanDoneDelegate(this.ScanDone));
 	                }
 	            } while (! abortThread);
             }
@@ -689,11 +688,16 @@ namespace Mivanix.Bcrctl
                 _event[eventNum] = value;
                 eventNum++;
             }
-            // Removing pops the most recently added slot, whatever handler is passed in. Removes
-            // should therefore undo adds in reverse order.
+            // Removing takes out the most recently added slot that holds the handler and moves the
+            // later ones down. A handler that was not added is ignored.
             remove
             {
-                // Decrementing with nothing added makes the index -1 and throws.
+                int i = eventNum - 1;
+                while (i >= 0 && _event[i] != value)
+                    i--;
+                if (i < 0)
+                    return;
+                Array.Copy(_event, i + 1, _event, i, eventNum - i - 1);
                 eventNum--;
                 _event[eventNum] = null;
             }
@@ -713,8 +717,8 @@ namespace Mivanix.Bcrctl
 
 
         /// <summary>
-        /// Runs on the UI thread through BeginInvoke from ThreadProc. Only the most recently added
-        /// handler is invoked, not every subscriber.
+        /// Runs on the UI thread through Invoke from ThreadProc. Every added handler is invoked, in
+        /// the order they were added.
         /// </summary>
         void ScanDone()
         {
@@ -723,8 +727,11 @@ namespace Mivanix.Bcrctl
             {
                 return;
             }
-            ScanEventHandler barcodeDataEvent = _event[eventNum - 1];
-            // A slot can be null only after a remove, and then the scan is dropped.
+            ScanEventHandler barcodeDataEvent = null;
+            for (int i = 0; i < eventNum; i++)
+                barcodeDataEvent += _event[i];
+            // The combined handler is null only when every slot is null, and then the scan is
+            // dropped.
             if (barcodeDataEvent != null)
             {                
                 // fire event to subscribers
@@ -1360,12 +1367,12 @@ namespace Mivanix.Bcrctl
             /// </summary>
             public bool CheckSpace
             {
-                // Getter and setter are mirrored: true is written as I25_SP_NOSPACECHECK, and
-                // reading I25_SP_SPACECHECK returns false.
+                // True is written as I25_SP_SPACECHECK, and reading I25_SP_NOSPACECHECK returns
+                // false.
                 get
                 {
                     BarcodeDecoder.BCRGetCodeOptions(ref codeOption);
-                    if (codeOption.SpecialOptions == (uint)Code2of5_SpecialOptions.I25_SP_SPACECHECK)
+                    if (codeOption.SpecialOptions == (uint)Code2of5_SpecialOptions.I25_SP_NOSPACECHECK)
                     {
                         return (false);
                     }
@@ -1376,11 +1383,11 @@ namespace Mivanix.Bcrctl
                     BarcodeDecoder.BCRGetCodeOptions(ref codeOption);
                     if (value == true)
                     {
-                        codeOption.SpecialOptions = (uint)Code2of5_SpecialOptions.I25_SP_NOSPACECHECK;
+                        codeOption.SpecialOptions = (uint)Code2of5_SpecialOptions.I25_SP_SPACECHECK;
                     }
                     else
                     {
-                        codeOption.SpecialOptions = (uint)Code2of5_SpecialOptions.I25_SP_SPACECHECK;
+                        codeOption.SpecialOptions = (uint)Code2of5_SpecialOptions.I25_SP_NOSPACECHECK;
                     }
                     BarcodeDecoder.BCRSetCodeOptions(ref codeOption);
                 }
