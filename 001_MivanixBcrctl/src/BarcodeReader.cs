@@ -91,18 +91,18 @@ namespace Mivanix.Bcrctl
                 // The current beep file is read first so that changing the volume keeps the
                 // existing file.
                 uint tmpVolume = 0;
-                char[] tmpBeepFile = new char[255];
+                char[] tmpBeepFile = new char[256];
 
                 BCRGetBuzzerStatus(ref tmpVolume, tmpBeepFile);
 
-                // The whole 255-char buffer becomes the string, including any trailing NULs, and
+                // The whole 256-char buffer becomes the string, including any trailing NULs, and
                 // is sent back together with the new volume.
                 BCRSetBuzzerStatus((uint)value, new string(tmpBeepFile));
             }
             get
             {
                 uint tmpVolume = 0;
-                char[] tmpBeepFile = new char[255];
+                char[] tmpBeepFile = new char[256];
 
                 BCRGetBuzzerStatus(ref tmpVolume, tmpBeepFile);
 

@@ -353,15 +353,15 @@ FIELD(CaptureDecodeParallelMode, CapDecParallelMode)
 BOOL BCRSetBuzzerStatus(uint32_t volume, const WCHAR *file)
 {
     bcr.BuzzerVolume = volume;
-    wcopy(bcr.BeepFile, file, STR_MAX - 1);
+    wcopy(bcr.BeepFile, file, STR_MAX);
     return TRUE;
 }
 
-/* The library hands in 255 or 256 chars, so at most 255 are written. */
+/* The library hands in 256 chars. */
 BOOL BCRGetBuzzerStatus(uint32_t *volume, WCHAR *file)
 {
     *volume = bcr.BuzzerVolume;
-    wcopy(file, bcr.BeepFile, STR_MAX - 1);
+    wcopy(file, bcr.BeepFile, STR_MAX);
     return TRUE;
 }
 
