@@ -17,7 +17,7 @@ namespace Mivanix.Bcrctl
         BCRReadTime readTime;
         BCRScanLEDMode ledmode;
         BCRScanAimerMode aimermode;
-        BCRCollectiveLabelNumber lebelnum;
+        BCRCollectiveLabelNumber labelnum;
         BCRScanCentralMode centralmode;
         BCRScanParallelMode parallel;
         /// <summary>
@@ -359,21 +359,21 @@ namespace Mivanix.Bcrctl
             }
             set
             {
-                uint ln1 = (uint)0;
-                uint ln2 = (uint)0;
-                // The mask keeps only the low 32 bits. For example, 0x0000000500000003 gives ln1 =
+                uint low = (uint)0;
+                uint high = (uint)0;
+                // The mask keeps only the low 32 bits. For example, 0x0000000500000003 gives low =
                 // 3.
                 long tmpret = value & 0xFFFFFFFF;
-                ln1 = (uint)tmpret;
+                low = (uint)tmpret;
                 // This is an arithmetic shift, so a negative value puts sign bits into the high
-                // half before the cast. For 0x0000000500000003 it gives ln2 = 5.
+                // half before the cast. For 0x0000000500000003 it gives high = 5.
                 tmpret = value >> 32;
-                ln2 = (uint)tmpret;
+                high = (uint)tmpret;
                 BCR_READABLE_CODES readablecode = new BCR_READABLE_CODES();
                 readablecode.Size = (uint)Marshal.SizeOf(readablecode);
                 readablecode.ValidFileds = (uint)45;
-                readablecode.ReadableCodes0 = ln1;
-                readablecode.ReadableCodes1 = ln2;
+                readablecode.ReadableCodes0 = low;
+                readablecode.ReadableCodes1 = high;
                 // The struct is passed by value here, while the getter passes it by ref.
                 BCRSetReadableCode(readablecode);
             }
@@ -582,13 +582,13 @@ namespace Mivanix.Bcrctl
         /// </summary>
         public BCRCollectiveLabelNumber CollectiveLabelNumber
         {
-            // The field name is used as it stands. It holds the last value read.
+            // Caches the last value read from the driver.
             get
             {
                 uint ret = (uint)0;
                 BCRGetCollectiveLabelNumber(ref ret);
-                lebelnum = (BCRCollectiveLabelNumber)ret;
-                return lebelnum;
+                labelnum = (BCRCollectiveLabelNumber)ret;
+                return labelnum;
             }
             set
             {

@@ -184,16 +184,16 @@ namespace Mivanix.Bcrctl
         {
             get
             {
-                char[] tmpDriverVersion = new char[255];
+                char[] tmpLibraryVersion = new char[255];
                 int i = 0;
 
-                BCRGetLibraryVersion(tmpDriverVersion);
+                BCRGetLibraryVersion(tmpLibraryVersion);
 
-                while (tmpDriverVersion[i] != 0 && i <= 255)
+                while (tmpLibraryVersion[i] != 0 && i <= 255)
                 {
                     i++;
                 }
-                libraryVersion = new string(tmpDriverVersion, 0, i);
+                libraryVersion = new string(tmpLibraryVersion, 0, i);
                 return libraryVersion;
             }
         }
@@ -1253,7 +1253,7 @@ namespace Mivanix.Bcrctl
         /// The version getters pass a 255-char buffer and read up to the first NUL.
         /// </summary>
         [DllImport("BCRCTL.DLL", SetLastError = true)]
-        private static extern bool BCRGetLibraryVersion(char[] DriverVersion);
+        private static extern bool BCRGetLibraryVersion(char[] LibraryVersion);
 
         [DllImport("BCRCTL.DLL", SetLastError = true)]
         private static extern bool BCRGetDriverVersion(char[] DriverVersion);

@@ -538,10 +538,10 @@ namespace Mivanix.Sysctl
         static extern bool GetModelName(char[] ModelName);
 
         [DllImport("SYSCTL.DLL", EntryPoint = "SysGetSerialNumber", SetLastError = true, CharSet = CharSet.Unicode)]
-        static extern bool GetSerialNumber(char[] pModelName);
+        static extern bool GetSerialNumber(char[] pSerialNumber);
 
         [DllImport("SYSCTL.DLL", EntryPoint = "SysGetConfigNumber", SetLastError = true, CharSet = CharSet.Unicode)]
-        static extern bool GetConfigNumber(char[] pModelName);
+        static extern bool GetConfigNumber(char[] pConfigNumber);
 
         [DllImport("SYSCTL.DLL", SetLastError = true)]
         static extern bool SysGetLibraryVersion(char[] LibVersion);
