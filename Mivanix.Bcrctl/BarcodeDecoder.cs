@@ -346,32 +346,26 @@ namespace Mivanix.Bcrctl
                 BCR_READABLE_CODES readablecode = new BCR_READABLE_CODES();
                 readablecode.Size = (uint)Marshal.SizeOf(readablecode);
                 // This value is passed to the driver unchanged on both get and set.
-                readablecode.ValidFileds = (uint)45;
+                readablecode.ValidFileds = 45;
                 // The result of the call is not checked. On failure both masks stay zero and the
                 // property returns 0.
                 BCRGetReadableCode(ref readablecode);
-                // The initial zero is overwritten on the next line.
-                long ret = (long)0;
-                ret = (long)readablecode.ReadableCodes0;
+                long ret = readablecode.ReadableCodes0;
                 // For example, ReadableCodes0 = 3 and ReadableCodes1 = 5 give 0x0000000500000003.
                 ret |= ((long)readablecode.ReadableCodes1 << 32);
                 return ret;
             }
             set
             {
-                uint low = (uint)0;
-                uint high = (uint)0;
                 // The mask keeps only the low 32 bits. For example, 0x0000000500000003 gives low =
                 // 3.
-                long tmpret = value & 0xFFFFFFFF;
-                low = (uint)tmpret;
+                uint low = (uint)(value & 0xFFFFFFFF);
                 // This is an arithmetic shift, so a negative value puts sign bits into the high
                 // half before the cast. For 0x0000000500000003 it gives high = 5.
-                tmpret = value >> 32;
-                high = (uint)tmpret;
+                uint high = (uint)(value >> 32);
                 BCR_READABLE_CODES readablecode = new BCR_READABLE_CODES();
                 readablecode.Size = (uint)Marshal.SizeOf(readablecode);
-                readablecode.ValidFileds = (uint)45;
+                readablecode.ValidFileds = 45;
                 readablecode.ReadableCodes0 = low;
                 readablecode.ReadableCodes1 = high;
                 // The struct is passed by value here, while the getter passes it by ref.
@@ -389,7 +383,7 @@ namespace Mivanix.Bcrctl
             // cast to the enum.
             get
             {
-                uint ret = (uint)0;
+                uint ret = 0;
                 BCRGetReadMode(ref ret);
                 readMode = (BCRReadMode)ret;
                 return readMode;
@@ -407,7 +401,7 @@ namespace Mivanix.Bcrctl
         {
             get
             {
-                uint ret = (uint)0;
+                uint ret = 0;
                 BCRGetReadTimeOption(ref ret);
                 readTime = (BCRReadTime)ret;
                 return readTime;
@@ -426,7 +420,7 @@ namespace Mivanix.Bcrctl
             // Returns 0 cast to Angle if the driver call fails.
             get
             {
-                uint ret = (uint)0;
+                uint ret = 0;
                 BCRGetScanAngle(ref ret);
                 return (Angle)ret;
             }
@@ -444,7 +438,7 @@ namespace Mivanix.Bcrctl
             // A raw driver value is returned with no enum mapping. It is 0 if the call fails.
             get
             {
-                uint ret = (uint)0;
+                uint ret = 0;
                 BCRGetSuffixChar(ref ret);
                 return ret;
             }
@@ -462,7 +456,7 @@ namespace Mivanix.Bcrctl
             // The value is cast straight to BCRRedundancy. On failure it is 0.
             get
             {
-                uint ret = (uint)0;
+                uint ret = 0;
                 BCRGetRedundancy(ref ret);
                 return (BCRRedundancy)ret;
             }
@@ -481,19 +475,19 @@ namespace Mivanix.Bcrctl
             // other driver value, reads as Positive.
             get
             {
-                uint ret = (uint)0;
+                uint ret = 0;
                 BCRNegativeSymbol ret2 = BCRNegativeSymbol.Positive;
                 if (BCRGetNegativeBarcode(ref ret))
                 {
                     switch (ret)
                     {
-                        case (uint)1:
+                        case 1:
                             ret2 = BCRNegativeSymbol.Positive;
                             break;
-                        case (uint)2:
+                        case 2:
                             ret2 = BCRNegativeSymbol.Negative;
                             break;
-                        case (uint)3:
+                        case 3:
                             ret2 = BCRNegativeSymbol.Both;
                             break;
                     }
@@ -504,18 +498,17 @@ namespace Mivanix.Bcrctl
             // sends 0 to the driver.
             set
             {
-                uint ret = (uint)0;
-                BCRNegativeSymbol value2 = value;
-                switch (value2)
+                uint ret = 0;
+                switch (value)
                 {
                     case BCRNegativeSymbol.Positive:
-                        ret = (uint)1;
+                        ret = 1;
                         break;
                     case BCRNegativeSymbol.Negative:
-                        ret = (uint)2;
+                        ret = 2;
                         break;
                     case BCRNegativeSymbol.Both:
-                        ret = (uint)3;
+                        ret = 3;
                         break;
                 }
                 BCRSetNegativeBarcode(ret);
@@ -530,7 +523,7 @@ namespace Mivanix.Bcrctl
             // The driver code is cast straight to the enum.
             get
             {
-                uint ret = (uint)0;
+                uint ret = 0;
                 BCRGetMarginCheck(ref ret);
                 return (BCRMarginCheck)ret;
             }
@@ -548,7 +541,7 @@ namespace Mivanix.Bcrctl
             // Same pattern as ReadMode: the field caches the last driver read.
             get
             {
-                uint ret = (uint)0;
+                uint ret = 0;
                 BCRGetCameraLEDMode(ref ret);
                 ledmode = (BCRScanLEDMode)ret;
                 return ledmode;
@@ -566,7 +559,7 @@ namespace Mivanix.Bcrctl
         {
             get
             {
-                uint ret = (uint)0;
+                uint ret = 0;
                 BCRGetCameraAimerMode(ref ret);
                 aimermode = (BCRScanAimerMode)ret;
                 return aimermode;
@@ -585,7 +578,7 @@ namespace Mivanix.Bcrctl
             // Caches the last value read from the driver.
             get
             {
-                uint ret = (uint)0;
+                uint ret = 0;
                 BCRGetCollectiveLabelNumber(ref ret);
                 labelnum = (BCRCollectiveLabelNumber)ret;
                 return labelnum;
@@ -604,7 +597,7 @@ namespace Mivanix.Bcrctl
             // Caches the last value read from the driver.
             get
             {
-                uint ret = (uint)0;
+                uint ret = 0;
                 BCRGetCentralReadingMode(ref ret);
                 centralmode = (BCRScanCentralMode)ret;
                 return centralmode;
@@ -623,7 +616,7 @@ namespace Mivanix.Bcrctl
             // Caches the last value read from the driver.
             get
             {
-                uint ret = (uint)0;
+                uint ret = 0;
                 BCRGetCaptureDecodeParallelMode(ref ret);
                 parallel = (BCRScanParallelMode)ret;
                 return parallel;
@@ -647,14 +640,12 @@ namespace Mivanix.Bcrctl
         /// </summary>
         public bool SendCommand(string Commands)
         {
-            bool ret;
             char[] chCommands = new char[256];
             if (Commands.Length != 0)
             {
                 chCommands = (Commands + "\0").ToCharArray();
             }
-            ret = BCRSendCommand(chCommands);
-            return ret;
+            return BCRSendCommand(chCommands);
         }
 
         /// <summary>

@@ -329,11 +329,9 @@ namespace Mivanix.Bcrctl
             }
             set
             {
-                BCR_Settings settings = new BCR_Settings();
-
                 // The array must not be longer than Marshal.SizeOf(BCR_Settings), because
                 // BytesToStruct copies arr.Length bytes into a buffer of that size.
-                settings = BytesToStruct(value);
+                BCR_Settings settings = BytesToStruct(value);
 
                 BCRSetSettings(ref settings);
             }
@@ -358,9 +356,7 @@ namespace Mivanix.Bcrctl
             }
             set
             {
-                BCR_Settings_Ex settings = new BCR_Settings_Ex();
-
-                settings = BytesToStructEx(value);
+                BCR_Settings_Ex settings = BytesToStructEx(value);
 
                 BCRSetSettingsEx(ref settings);
             }

@@ -755,7 +755,6 @@ namespace Mivanix.Sysctl
         public bool SetFunctionKeySetting(FunctionKey Index, ref string AppName, ref string Parameters)
         {
 
-            Boolean ret;
             char[] appName = new char[MAX_PATH];
             char[] parameters = new char[MAX_PATH];
 
@@ -774,9 +773,7 @@ namespace Mivanix.Sysctl
             // Both buffers reach the native side as char arrays, and the call's result is the only
             // success signal. AppName and Parameters are passed by ref, but this method never
             // writes them back.
-            ret = SysSetFunctionKeyPrograms((UInt32)Index, appName, parameters);
-
-            return ret;
+            return SysSetFunctionKeyPrograms((UInt32)Index, appName, parameters);
         }
 
         public bool GetFunctionKeySetting(FunctionKey Index, ref string AppName, ref string Parameters)
