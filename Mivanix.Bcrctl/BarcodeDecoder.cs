@@ -21,7 +21,8 @@ namespace Mivanix.Bcrctl
         BCRScanCentralMode centralmode;
         BCRScanParallelMode parallel;
         /// <summary>
-        /// These match the queue flag values. Only the numeric 1 is used, in EnableNotifications.
+        /// These match the queue flag values. EnableNotifications creates the queue with
+        /// MSGQUEUE_NOPRECOMMIT.
         /// </summary>
         const int MSGQUEUE_NOPRECOMMIT = 0x00000001;
         const int MSGQUEUE_ALLOW_BROKEN = 0x00000002;
@@ -172,7 +173,7 @@ namespace Mivanix.Bcrctl
         [DllImport("BCRCTL.DLL", EntryPoint = "BCRSetCaptureDecodeParallelMode", SetLastError = true)]
         private static extern bool BCRSetCaptureDecodeParallelMode(uint ParallelMode);
 
-        // message queue functions */
+        // message queue functions
         [DllImport("coredll.dll", EntryPoint = "CreateEvent", SetLastError = true)]
         extern static private IntPtr CreateEvent(IntPtr lpAtrb, bool bManualReset, bool bInitialState, String eventName);
 
@@ -236,8 +237,7 @@ namespace Mivanix.Bcrctl
             {
                 Options = new MessageQueueOptions();
                 Options.dwSize = Marshal.SizeOf(Options);
-                // A flag value of 1 equals MSGQUEUE_NOPRECOMMIT.
-                Options.dwFlags = 1;
+                Options.dwFlags = MSGQUEUE_NOPRECOMMIT;
                 // Zero sets no limit on how many messages the queue may hold.
                 Options.dwMaxMessages = 0;
                 // Each message is the header plus at most BCR_MAX_DATA_SIZE bytes of barcode data.
